@@ -80,7 +80,7 @@ namespace ASM970.control.GUI.SPanel
         /// compares against them to show the "all" box as fully checked.
         /// </summary>
         int AllCanCheckNumALE = 21;
-        int AllCanCheckNumOpeType = 12;
+        int AllCanCheckNumOpeType = 14;
         #endregion
 
         #region event
@@ -673,8 +673,11 @@ namespace ASM970.control.GUI.SPanel
                     AL_CamList[camCounter] = newitem;
                     camCounter++;
                 }
+                AllCanCheckNumALC = camCounter;
             }
 
+            // Every unit's recorder items are kept, so the next call removes them all.
+            List<CamListItem> recItems = new List<CamListItem>();
             ResultDat ret = info.getStructureList(0, 0, (int)info.UnitID);
             if (ret.ErrorCode != -1)
             {
@@ -691,8 +694,6 @@ namespace ASM970.control.GUI.SPanel
 
                         XElement recElements = XElement.Parse(ret1.XmlData);
                         var reclist = from n in recElements.Descendants("Recorder") select n;
-                        AL_RecList = new CamListItem[reclist.Count()];
-                        int recCounter = 0;
                         foreach (XElement recitem in reclist)
                         {
                             CamListItem newitem = new CamListItem();
@@ -721,13 +722,14 @@ namespace ASM970.control.GUI.SPanel
                             newitem.Width = val_CameraListItemWidth;
                             newitem.Click += new RoutedEventHandler(AD_item_Click);
                             listBoxAD.Children.Add(newitem);
-                            AL_RecList[recCounter] = newitem;
-                            recCounter++;
+                            recItems.Add(newitem);
                         }
                     }
                     catch { }
                 }
             }
+            AL_RecList = recItems.ToArray();
+            AllCanCheckNumALD = AL_RecList.Length;
             // A C_UnitID of 0 marks the all-units mode. The alarm log search checks this value to
             // decide whether to walk every unit.
             C_UnitID = 0;
