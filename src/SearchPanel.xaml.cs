@@ -1421,7 +1421,6 @@ namespace ASM970.control.GUI.SPanel
                             dst.Add(rec304RedundantHistory);
                         }
 
-                        rec304RedundantHistory.CameraIDASR500 = null;
                         rhn = null;
                     }
                 }
@@ -3295,6 +3294,7 @@ namespace ASM970.control.GUI.SPanel
                 }
                 // Only operators that were actually added are counted, so skipped entries do not
                 // stop the "all" box from reaching its full state.
+                Array.Resize(ref OpeOperatorList, counter);
                 AllCanCheckNumOpeOperator = counter;
             }
 
@@ -3358,6 +3358,7 @@ namespace ASM970.control.GUI.SPanel
                     { }
 
                 }
+                Array.Resize(ref OpeClientList, counter);
                 AllCanCheckNumOpeClient = counter;
             }
 
