@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Windows;
+using System.Windows.Media;
 using ASM970.control.GUI.SPanel;
 using ASM970.Lib.Common;
 using ASM970.Lib.XML;
@@ -32,6 +33,8 @@ namespace ASM970.Example
                     Console.WriteLine("Search {0} ({1}) channels {2} type {3} from {4} to {5}", device.IPA, device.ResolvedIPA,
                         String.Join(",", device.chnl), device.SearchType, device.StartTime, device.EndTime);
                 }
+                // The search ends here, so Search and the quick-range buttons are turned on again.
+                panel.SetPanelEnable(true);
             };
             panel.onAlarmlogQuery += (sender, e) =>
             {
@@ -45,7 +48,10 @@ namespace ASM970.Example
             panel.onErrorEvent += (sender, e) => Console.WriteLine("Error, EndReason {0}", panel.EndReason);
 
             Window window = new Window();
+            // The list items fall back to white text, so the window is dark.
+            window.Background = Brushes.Black;
             window.Content = panel;
+            panel.onCloseRequest += (sender, e) => window.Close();
             app.Run(window);
         }
     }
