@@ -528,11 +528,11 @@ namespace ASM970.control.GUI.SPanel
                             {
                                 DataView globalView = GlobalCamData.DefaultView;
                                 globalView.RowFilter = "LogicalID=" + camlid.ToString();
+                                // A camera that GlobalCamData has no row for is left out, with both
+                                // filters cleared, and the unit's next channel is read.
+                                if (globalView.Count == 0) { globalView.RowFilter = null; existView.RowFilter = null; continue; }
                                 DataRow newRow = camTable.NewRow();
                                 newRow["CamLogicID"] = camlid;
-                                // When GlobalCamData has no row for this LogicalID, indexing [0]
-                                // throws. The catch below then abandons the rest of this unit's
-                                // channels.
                                 newRow["CamTitle"] = globalView[0]["Title"];
                                 newRow[UNIT_ID_STR] = unitid;
                                 newRow["IPA"] = (string)chnl.Parent.Attribute("IPA");
@@ -545,8 +545,8 @@ namespace ASM970.control.GUI.SPanel
                                 {
                                     // Model is matched by substring. A later match in
                                     // SearchTargetType overwrites an earlier one, so the highest
-                                    // matching index wins, and no match leaves -1.
-                                    if (((string)chnl.Parent.Attribute("Model")).Contains(SearchTargetType[idx])) newRow["Model"] = idx;
+                                    // matching index wins, and no match or no Model leaves -1.
+                                    if (((string)chnl.Parent.Attribute("Model") ?? "").Contains(SearchTargetType[idx])) newRow["Model"] = idx;
                                 }
                                 camTable.Rows.Add(newRow);
                                 // DefaultView is shared by the whole table. Each filter is cleared
@@ -795,7 +795,7 @@ namespace ASM970.control.GUI.SPanel
                     newitem.UnitID = unit_id;
                     for (int idx = 0; idx < SearchTargetType.Count(); idx++)
                     {
-                        if (((string)chnl.Parent.Attribute("Model")).Contains(SearchTargetType[idx])) newitem.DeviceType = idx;
+                        if (((string)chnl.Parent.Attribute("Model") ?? "").Contains(SearchTargetType[idx])) newitem.DeviceType = idx;
                     }
 
                     try
@@ -1426,7 +1426,7 @@ namespace ASM970.control.GUI.SPanel
                 }
                 catch (Exception)
                 {
-                    ret = null;
+                    ret.Clear();
                 }
             }
 
@@ -2754,8 +2754,8 @@ namespace ASM970.control.GUI.SPanel
                 this.EndDateAlm.Value = endtime;
             }
 
-            SetTimeFormat(0, TimeFormat, LangType);
-            SetTimeFormat(1, TimeFormat, LangType);
+            SetTimeFormat(2, TimeFormat, LangType);
+            SetTimeFormat(3, TimeFormat, LangType);
 
             int minit = 0;
             try
@@ -3088,7 +3088,7 @@ namespace ASM970.control.GUI.SPanel
         /// <param name="e"></param>
         private void StartDateOpe_CloseUp(object sender, EventArgs e)
         {
-            SetTimeFormat(5, TimeFormat, LangType);
+            SetTimeFormat(4, TimeFormat, LangType);
         }
 
         /// <summary>
@@ -3098,7 +3098,7 @@ namespace ASM970.control.GUI.SPanel
         /// <param name="e"></param>
         private void EndDateOpe_CloseUp(object sender, EventArgs e)
         {
-            SetTimeFormat(4, TimeFormat, LangType);
+            SetTimeFormat(5, TimeFormat, LangType);
         }
 
         /// <summary>
