@@ -1099,7 +1099,7 @@ namespace ASM970.control.GUI.SPanel
             }
 
             CultureInfo current = Thread.CurrentThread.CurrentCulture;
-            string synbol = current.ToString();
+            string cultureName = current.ToString();
 
             switch (type)
             {
@@ -1108,12 +1108,12 @@ namespace ASM970.control.GUI.SPanel
                     // In these Chinese cultures the month stays numeric. Elsewhere MMM shows the
                     // abbreviated month name. For example, type 1 shows "05/Mar/2020" outside
                     // those cultures.
-                    if (synbol.Equals("zh-CN") || synbol.Equals("zh-SG") || synbol.Equals("zh-MO") || synbol.Equals("zh-TW")) target_dp.CustomFormat = "dd/MM/yyyy";
+                    if (cultureName.Equals("zh-CN") || cultureName.Equals("zh-SG") || cultureName.Equals("zh-MO") || cultureName.Equals("zh-TW")) target_dp.CustomFormat = "dd/MM/yyyy";
                     else target_dp.CustomFormat = "dd/MMM/yyyy";
                     break;
                 case 2: target_dp.CustomFormat = "MM/dd/yyyy"; break;
                 case 3:
-                    if (synbol.Equals("zh-CN") || synbol.Equals("zh-SG") || synbol.Equals("zh-MO") || synbol.Equals("zh-TW")) target_dp.CustomFormat = "MM/dd/yyyy";
+                    if (cultureName.Equals("zh-CN") || cultureName.Equals("zh-SG") || cultureName.Equals("zh-MO") || cultureName.Equals("zh-TW")) target_dp.CustomFormat = "MM/dd/yyyy";
                     else target_dp.CustomFormat = "MMM/dd/yyyy";
                     break;
                 case 4: target_dp.CustomFormat = "yyyy/MM/dd"; break;
@@ -1130,7 +1130,7 @@ namespace ASM970.control.GUI.SPanel
         /// <returns>0:</returns>
         public int SetPanelEnable(bool status)
         {
-            this.ALMearch.IsEnabled = status;
+            this.ALMSearch.IsEnabled = status;
             this.OpeLogSearch.IsEnabled = status;
 
             this.listBox1.IsEnabled = status;
@@ -1188,7 +1188,7 @@ namespace ASM970.control.GUI.SPanel
         {
             bool status = pstatus;
             this.EVTSearch.IsEnabled = status;
-            this.ALMearch.IsEnabled = status;
+            this.ALMSearch.IsEnabled = status;
 
             //IyвOԂAyяOʕێȂ\̏ꍇAyяO͎̕oȂB
             if (!info.IsOpeLogSearch) status = false;
@@ -1385,12 +1385,12 @@ namespace ASM970.control.GUI.SPanel
                     // The backup history is compared in UTC, but device times are local. The times
                     // are converted to UTC here and converted back to local time when each segment
                     // is built below.
-                    DateTime sTime304UTC = TimeZoneInfo.ConvertTimeToUtc(baseDevice.StartTime);
-                    DateTime eTime304UTC = TimeZoneInfo.ConvertTimeToUtc(baseDevice.EndTime);
+                    DateTime sTimeUTC = TimeZoneInfo.ConvertTimeToUtc(baseDevice.StartTime);
+                    DateTime eTimeUTC = TimeZoneInfo.ConvertTimeToUtc(baseDevice.EndTime);
 
                     //ɑOɔeOĂ邩`FbNB		
                     ret.Clear();
-                    this.FindRedundantRec((short)baseDevice.UnitID, key, sTime304UTC, eTime304UTC, ref ret);
+                    this.FindRedundantRec((short)baseDevice.UnitID, key, sTimeUTC, eTimeUTC, ref ret);
                     // A device with no matching history segment is passed through unchanged with
                     // its original connection and time range.
                     if (ret.Count <= 0) { dst.Add(baseDevice); continue; }
@@ -1400,25 +1400,25 @@ namespace ASM970.control.GUI.SPanel
                         // Each history segment becomes its own copy of the device, limited to that
                         // segment's time range. One request can therefore become several requests,
                         // split across the main and backup recorders over time.
-                        SearchDevice rec304RedundantHistory = new SearchDevice(baseDevice);
+                        SearchDevice segmentDevice = new SearchDevice(baseDevice);
                         // An sRecType of 0 selects the main recorder's connection. Any other value
                         // selects the backup recorder's address, port and login.
-                        rec304RedundantHistory.IPA = (ret[idx].sRecType == 0) ? ret[idx].mainIPA : ret[idx].backupIPA;
-                        rec304RedundantHistory.PORT = (ret[idx].sRecType == 0) ? ret[idx].mainPort.ToString() : ret[idx].backupPort.ToString();
-                        rec304RedundantHistory.StartTime = TimeZoneInfo.ConvertTimeFromUtc(ret[idx].startTime, TimeZoneInfo.Local);
-                        rec304RedundantHistory.EndTime = TimeZoneInfo.ConvertTimeFromUtc(ret[idx].endTime, TimeZoneInfo.Local);
-                        rec304RedundantHistory.USERNAME = (ret[idx].sRecType == 0) ? ret[idx].mainUser : ret[idx].backupUser;
-                        rec304RedundantHistory.PASSWORD = (ret[idx].sRecType == 0) ? ret[idx].mainPasswd : ret[idx].backupPasswd;
+                        segmentDevice.IPA = (ret[idx].sRecType == 0) ? ret[idx].mainIPA : ret[idx].backupIPA;
+                        segmentDevice.PORT = (ret[idx].sRecType == 0) ? ret[idx].mainPort.ToString() : ret[idx].backupPort.ToString();
+                        segmentDevice.StartTime = TimeZoneInfo.ConvertTimeFromUtc(ret[idx].startTime, TimeZoneInfo.Local);
+                        segmentDevice.EndTime = TimeZoneInfo.ConvertTimeFromUtc(ret[idx].endTime, TimeZoneInfo.Local);
+                        segmentDevice.USERNAME = (ret[idx].sRecType == 0) ? ret[idx].mainUser : ret[idx].backupUser;
+                        segmentDevice.PASSWORD = (ret[idx].sRecType == 0) ? ret[idx].mainPasswd : ret[idx].backupPasswd;
 
                         ClsResolveHostName rhn = new ClsResolveHostName();
                         string resolvedIP = "";
                         // A segment is added only when its host resolves within
                         // TIMER_RESOLVEHOST_VAL milliseconds. A segment that does not resolve
                         // leaves a gap in the covered time.
-                        if (rhn.ResolveHostName(rec304RedundantHistory.IPA, TIMER_RESOLVEHOST_VAL, ref resolvedIP))
+                        if (rhn.ResolveHostName(segmentDevice.IPA, TIMER_RESOLVEHOST_VAL, ref resolvedIP))
                         {
-                            rec304RedundantHistory.ResolvedIPA = resolvedIP;
-                            dst.Add(rec304RedundantHistory);
+                            segmentDevice.ResolvedIPA = resolvedIP;
+                            dst.Add(segmentDevice);
                         }
 
                         rhn = null;
@@ -1514,47 +1514,47 @@ namespace ASM970.control.GUI.SPanel
                 // camera is dropped, the search ends with EndReason 6.
                 if (rhn.ResolveHostName(CL.IPA, TIMER_RESOLVEHOST_VAL, ref resolvedIP))
                 {
-                    SearchDevice restruct;
-                    bool haveth = myList.TryGetValue(CL.IPA, out restruct);
-                    if (!haveth)
+                    SearchDevice device;
+                    bool haveDevice = myList.TryGetValue(CL.IPA, out device);
+                    if (!haveDevice)
                     {
-                        restruct = new SearchDevice();
+                        device = new SearchDevice();
 
-                        restruct.IPA = CL.IPA;
-                        restruct.PORT = CL.Port;
-                        restruct.USERNAME = CL.Username;
-                        restruct.PASSWORD = CL.Password;
-                        restruct.DeviceType = CL.DeviceType;
-                        restruct.UnitID = CL.UnitID;
+                        device.IPA = CL.IPA;
+                        device.PORT = CL.Port;
+                        device.USERNAME = CL.Username;
+                        device.PASSWORD = CL.Password;
+                        device.DeviceType = CL.DeviceType;
+                        device.UnitID = CL.UnitID;
 
                         // Each device gets its own copy of the ASR500 channel table, so handlers
                         // can change it per device.
-                        if (ASR500CamID != null) restruct.CameraIDASR500 = ASR500CamID.Copy();
+                        if (ASR500CamID != null) device.CameraIDASR500 = ASR500CamID.Copy();
 
-                        restruct.StartTime = StartTime;
-                        restruct.EndTime = EndTime;
+                        device.StartTime = StartTime;
+                        device.EndTime = EndTime;
 
                         // DeviceType is the index into SearchTargetType found by matching the
                         // recorder model: 0 RT4, 1 HD7, 2 HD6, 3 HD3, 4 ASR5. A value of -1 means
                         // no match, and such devices use the ND search type.
-                        switch (restruct.DeviceType)
+                        switch (device.DeviceType)
                         {
-                            case 0 /*RT416*/: restruct.SearchType = m_SearchType.getSearchType_RT416; break;
+                            case 0 /*RT416*/: device.SearchType = m_SearchType.getSearchType_RT416; break;
                             case 1 /*HD700*/:
-                            case 2 /*HD600*/: restruct.SearchType = m_SearchType.getSearchType_HD600; break;
-                            case 3 /*HD300*/: restruct.SearchType = m_SearchType.getSearchType_HD300; break;
-                            case 4 /*ASR500*/: restruct.SearchType = m_SearchType.getSearchType_ASR500; break;
-                            default: restruct.SearchType = m_SearchType.getSearchType_ND; break;
+                            case 2 /*HD600*/: device.SearchType = m_SearchType.getSearchType_HD600; break;
+                            case 3 /*HD300*/: device.SearchType = m_SearchType.getSearchType_HD300; break;
+                            case 4 /*ASR500*/: device.SearchType = m_SearchType.getSearchType_ASR500; break;
+                            default: device.SearchType = m_SearchType.getSearchType_ND; break;
                         }
-                        restruct.ResolvedIPA = resolvedIP;
+                        device.ResolvedIPA = resolvedIP;
 
-                        myList.Add(restruct.IPA, restruct);
+                        myList.Add(device.IPA, device);
                     }
 
                     // Convert.ToInt32 throws on a channel string that is not numeric.
                     var chtmp = System.Convert.ToInt32(CL.Chnl);
-                    if (restruct.chnl.Contains(chtmp)) restruct.id.Add((string)CL.Tag, chtmp);
-                    else { restruct.chnl.Add(chtmp); restruct.id.Add((string)CL.Tag, chtmp); }
+                    if (device.chnl.Contains(chtmp)) device.id.Add((string)CL.Tag, chtmp);
+                    else { device.chnl.Add(chtmp); device.id.Add((string)CL.Tag, chtmp); }
                 }
             }
             rhn = null;
@@ -1625,7 +1625,7 @@ namespace ASM970.control.GUI.SPanel
         /// <summary>
         /// Gvg߂ɂ揬sɕύXB20161028
         /// </summary>
-        private void CutdownImage_ImageFailed(object sender, MouseEventArgs e)
+        private void ResultshowImage_MouseDown(object sender, MouseEventArgs e)
         {
             // Toggling the property updates the two images and raises onExpandEvent. The
             // visibility event below also carries the current tab's mode.
@@ -1636,15 +1636,15 @@ namespace ASM970.control.GUI.SPanel
             {
                 alarmlogMode = true;
             }
-            bool openelogMode = false;
+            bool opelogMode = false;
             if (2 == this.SearchTab.SelectedIndex)
             {
-                openelogMode = true;
+                opelogMode = true;
             }
 
             if (this.onNotifyVisibility != null)
             {
-                this.onNotifyVisibility(sender, new VisibleChangeArgs(isResultWindowShow, alarmlogMode, openelogMode));
+                this.onNotifyVisibility(sender, new VisibleChangeArgs(isResultWindowShow, alarmlogMode, opelogMode));
             }
         }
 
@@ -1719,12 +1719,12 @@ namespace ASM970.control.GUI.SPanel
             Storyboard stb = new Storyboard();
             Duration dura = new Duration(TimeSpan.FromMilliseconds(ani_time));
 
-            DoubleAnimation dainame = new DoubleAnimation(num, dura);
-            Storyboard.SetTargetProperty(dainame, new PropertyPath(FrameworkElement.WidthProperty));
-            Storyboard.SetTargetName(dainame, "main");
-            stb.Children.Add(dainame);
+            DoubleAnimation widthAnimation = new DoubleAnimation(num, dura);
+            Storyboard.SetTargetProperty(widthAnimation, new PropertyPath(FrameworkElement.WidthProperty));
+            Storyboard.SetTargetName(widthAnimation, "main");
+            stb.Children.Add(widthAnimation);
 
-            dainame = null;
+            widthAnimation = null;
 
             // BeginStoryboard resolves the target name "main" within this control's name scope.
             BeginStoryboard(stb);
@@ -1957,12 +1957,12 @@ namespace ASM970.control.GUI.SPanel
                 {
                     alarmlogMode = true;
                 }
-                bool openelogMode = false;
+                bool opelogMode = false;
                 if (2 == this.SearchTab.SelectedIndex)
                 {
-                    openelogMode = true;
+                    opelogMode = true;
                 }
-                _onSearchTypeTag(this, new onSearchTypeTagEventArg() { isAlarmLog = alarmlogMode, isOpeLog = openelogMode });
+                _onSearchTypeTag(this, new onSearchTypeTagEventArg() { isAlarmLog = alarmlogMode, isOpeLog = opelogMode });
             }
         }
 
@@ -2591,12 +2591,12 @@ namespace ASM970.control.GUI.SPanel
             // Output is UTF-8. A field is wrapped in quotes when it contains a quote, comma, CR or
             // LF, or when it starts or ends with a space or tab. Inner quotes are doubled, so a"b
             // is written as "a""b".
-            System.Text.Encoding sjisEnc = System.Text.Encoding.GetEncoding("utf-8");
+            System.Text.Encoding utf8Enc = System.Text.Encoding.GetEncoding("utf-8");
 
-            StreamWriter sw = new StreamWriter(fileMailAddress, false, sjisEnc);
+            StreamWriter sw = new StreamWriter(fileMailAddress, false, utf8Enc);
 
             int columnCount = dt.Columns.Count;
-            int columnCountMoins = columnCount - 1;
+            int lastColumnIndex = columnCount - 1;
 
             //iwb_j̏o
             int loop;
@@ -2618,7 +2618,7 @@ namespace ASM970.control.GUI.SPanel
 
                 sw.Write(fieldValue);
                 // A comma goes after every column except the last, and each line ends with CRLF.
-                if (columnCountMoins > loop) sw.Write(',');
+                if (lastColumnIndex > loop) sw.Write(',');
             }
             sw.Write("\r\n");
 
@@ -2644,7 +2644,7 @@ namespace ASM970.control.GUI.SPanel
                         fieldValue = "\"" + fieldValue + "\"";
                     }
                     sw.Write(fieldValue);
-                    if (columnCountMoins > loop) sw.Write(',');
+                    if (lastColumnIndex > loop) sw.Write(',');
                 }
                 sw.Write("\r\n");
             }
@@ -3250,44 +3250,44 @@ namespace ASM970.control.GUI.SPanel
                     {
                         String OperatorID = (String)item.Attribute("OperatorID");
                         String OperatorName = (String)item.Attribute("OpeName");
-                        OpeLogListItem newfile = new OpeLogListItem();
+                        OpeLogListItem newitem = new OpeLogListItem();
 
-                        int idpassenger = 0;
+                        int parsedId = 0;
                         // An OperatorID that cannot be parsed, or that is 0, is skipped. This
                         // means ID 0 never appears in the list.
-                        int.TryParse(OperatorID, out idpassenger);
-                        if (idpassenger != 0)
+                        int.TryParse(OperatorID, out parsedId);
+                        if (parsedId != 0)
                         {
-                            newfile.any_id = idpassenger;
-                            newfile.any_name = OperatorName;
+                            newitem.any_id = parsedId;
+                            newitem.any_name = OperatorName;
 
                             // Operator IDs are padded to 5 digits and client IDs, below, to 2. For
                             // example, operator 7 shows as "00007 Name".
-                            newfile.Content = newfile.any_id.ToString("00000") + " " + newfile.any_name;
-                            newfile.ToolTip = newfile.Content;
-                            newfile.Tag = newfile.any_id.ToString();
+                            newitem.Content = newitem.any_id.ToString("00000") + " " + newitem.any_name;
+                            newitem.ToolTip = newitem.Content;
+                            newitem.Tag = newitem.any_id.ToString();
 
                             try
                             {
                                 Style searchitem2 = (Style)(this.FindResource("SearchCameratem2"));
-                                newfile.Style = searchitem2;
+                                newitem.Style = searchitem2;
                             }
                             catch (System.Windows.ResourceReferenceKeyNotFoundException)
                             {
-                                newfile.Foreground = Brushes.White;
-                                newfile.BorderBrush = Brushes.DarkGray;
-                                newfile.FontSize = 14;
-                                newfile.Height = 16;
-                                newfile.HorizontalAlignment = HorizontalAlignment.Left;
-                                newfile.VerticalAlignment = VerticalAlignment.Top;
+                                newitem.Foreground = Brushes.White;
+                                newitem.BorderBrush = Brushes.DarkGray;
+                                newitem.FontSize = 14;
+                                newitem.Height = 16;
+                                newitem.HorizontalAlignment = HorizontalAlignment.Left;
+                                newitem.VerticalAlignment = VerticalAlignment.Top;
                             }
-                            newfile.Width = val_OperatorListItemWidth;
-                            newfile.Click += new RoutedEventHandler(chkOpeOperatorList_item_Click);
-                            listBoxOpeOperator.Children.Add(newfile);
-                            OpeOperatorList[counter] = newfile;
+                            newitem.Width = val_OperatorListItemWidth;
+                            newitem.Click += new RoutedEventHandler(chkOpeOperatorList_item_Click);
+                            listBoxOpeOperator.Children.Add(newitem);
+                            OpeOperatorList[counter] = newitem;
                             counter++;
                         }
-                        newfile = null;
+                        newitem = null;
                     }
                     catch (Exception)
                     { }
@@ -3318,41 +3318,41 @@ namespace ASM970.control.GUI.SPanel
                     {
                         String ClientID = (String)item.Attribute("CtrlID");
                         String ClientName = (String)item.Attribute("CtrlName");
-                        OpeLogListItem newfile = new OpeLogListItem();
+                        OpeLogListItem newitem = new OpeLogListItem();
 
-                        int idpassenger = 0;
-                        int.TryParse(ClientID, out idpassenger);
+                        int parsedId = 0;
+                        int.TryParse(ClientID, out parsedId);
 
-                        if (idpassenger != 0)
+                        if (parsedId != 0)
                         {
-                            newfile.any_id = idpassenger;
-                            newfile.any_name = ClientName;
+                            newitem.any_id = parsedId;
+                            newitem.any_name = ClientName;
 
-                            newfile.Content = newfile.any_id.ToString("00") + " " + newfile.any_name;
-                            newfile.ToolTip = newfile.Content;
-                            newfile.Tag = newfile.any_id.ToString();
+                            newitem.Content = newitem.any_id.ToString("00") + " " + newitem.any_name;
+                            newitem.ToolTip = newitem.Content;
+                            newitem.Tag = newitem.any_id.ToString();
 
                             try
                             {
                                 Style searchitem2 = (Style)(this.FindResource("SearchCameratem2"));
-                                newfile.Style = searchitem2;
+                                newitem.Style = searchitem2;
                             }
                             catch (System.Windows.ResourceReferenceKeyNotFoundException)
                             {
-                                newfile.Foreground = Brushes.White;
-                                newfile.BorderBrush = Brushes.DarkGray;
-                                newfile.FontSize = 14;
-                                newfile.Height = 16;
-                                newfile.HorizontalAlignment = HorizontalAlignment.Left;
-                                newfile.VerticalAlignment = VerticalAlignment.Top;
+                                newitem.Foreground = Brushes.White;
+                                newitem.BorderBrush = Brushes.DarkGray;
+                                newitem.FontSize = 14;
+                                newitem.Height = 16;
+                                newitem.HorizontalAlignment = HorizontalAlignment.Left;
+                                newitem.VerticalAlignment = VerticalAlignment.Top;
                             }
-                            newfile.Width = val_ClientListItemWidth;
-                            newfile.Click += new RoutedEventHandler(chkOpeClientList_item_Click);
-                            listBoxOpeClient.Children.Add(newfile);
-                            OpeClientList[counter] = newfile;
+                            newitem.Width = val_ClientListItemWidth;
+                            newitem.Click += new RoutedEventHandler(chkOpeClientList_item_Click);
+                            listBoxOpeClient.Children.Add(newitem);
+                            OpeClientList[counter] = newitem;
                             counter++;
                         }
-                        newfile = null;
+                        newitem = null;
                     }
                     catch (Exception)
                     { }
