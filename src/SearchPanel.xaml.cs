@@ -501,7 +501,7 @@ namespace ASM970.control.GUI.SPanel
             camTable.Columns.Add(UNIT_ID_STR, typeof(int));
             camTable.Columns.Add("Chnl", typeof(string));
 
-            ResultDat ret = info.getStructureList(0, 0, (int)info.UnitID);
+            ResultDat ret = info.getStructureList(0, 0, info.UnitID);
             if (ret.ErrorCode != -1)
             {
                 XElement xmlElements = XElement.Parse(ret.XmlData);
@@ -586,8 +586,7 @@ namespace ASM970.control.GUI.SPanel
                             // A missing style resource raises
                             // ResourceReferenceKeyNotFoundException. The fallback below gives the
                             // item plain fixed styling instead.
-                            Style searchitem2 = (Style)(this.FindResource("SearchCameratem2"));
-                            newitem.Style = searchitem2;
+                            newitem.Style = (Style)this.FindResource("SearchCameratem2");
                         }
                         catch (System.Windows.ResourceReferenceKeyNotFoundException)
                         {
@@ -655,8 +654,7 @@ namespace ASM970.control.GUI.SPanel
 
                     try
                     {
-                        Style searchitem2 = (Style)(this.FindResource("SearchCameratem2"));
-                        newitem.Style = searchitem2;
+                        newitem.Style = (Style)this.FindResource("SearchCameratem2");
                     }
                     catch (System.Windows.ResourceReferenceKeyNotFoundException)
                     {
@@ -678,7 +676,7 @@ namespace ASM970.control.GUI.SPanel
 
             // Every unit's recorder items are kept, so the next call removes them all.
             List<CamListItem> recItems = new List<CamListItem>();
-            ResultDat ret = info.getStructureList(0, 0, (int)info.UnitID);
+            ResultDat ret = info.getStructureList(0, 0, info.UnitID);
             if (ret.ErrorCode != -1)
             {
                 XElement xmlElements = XElement.Parse(ret.XmlData);
@@ -688,8 +686,7 @@ namespace ASM970.control.GUI.SPanel
                     try
                     {
                         int unitid = (int)unititem.Attribute(UNIT_ID_STR);
-                        ResultDat ret1 = new ResultDat();
-                        ret1 = info.getStructureList(5, 0, unitid);
+                        ResultDat ret1 = info.getStructureList(5, 0, unitid);
                         if (ret1.ErrorCode == -1) continue;
 
                         XElement recElements = XElement.Parse(ret1.XmlData);
@@ -707,8 +704,7 @@ namespace ASM970.control.GUI.SPanel
 
                             try
                             {
-                                Style searchitem2 = (Style)(this.FindResource("SearchCameratem2"));
-                                newitem.Style = searchitem2;
+                                newitem.Style = (Style)this.FindResource("SearchCameratem2");
                             }
                             catch (System.Windows.ResourceReferenceKeyNotFoundException)
                             {
@@ -751,15 +747,12 @@ namespace ASM970.control.GUI.SPanel
                     item.Click -= new RoutedEventHandler(C_item_Click);
                     listBox1.Children.Remove(item);
                 }
-                C_CamList = null;
             }
             C_CamList = new List<CamListItem>();
 
-            ResultDat camRet = new ResultDat();
-            ResultDat chnlRet = new ResultDat();
-            camRet = info.getStructureList(4, 0, unit_id);
+            ResultDat camRet = info.getStructureList(4, 0, unit_id);
             if (camRet.ErrorCode == -1) return -1;
-            chnlRet = info.getStructureList(5, 0, unit_id);
+            ResultDat chnlRet = info.getStructureList(5, 0, unit_id);
             if (chnlRet.ErrorCode == -1) return -2;
 
             XElement camElements = XElement.Parse(camRet.XmlData);
@@ -800,8 +793,7 @@ namespace ASM970.control.GUI.SPanel
 
                     try
                     {
-                        Style searchitem2 = (Style)(this.FindResource("SearchCameratem2"));
-                        newitem.Style = searchitem2;
+                        newitem.Style = (Style)this.FindResource("SearchCameratem2");
                     }
                     catch (System.Windows.ResourceReferenceKeyNotFoundException)
                     {
@@ -853,11 +845,9 @@ namespace ASM970.control.GUI.SPanel
                 }
             }
 
-            ResultDat camRet = new ResultDat();
-            ResultDat recRet = new ResultDat();
-            camRet = info.getStructureList(4, 0, unit_id);
+            ResultDat camRet = info.getStructureList(4, 0, unit_id);
             if (camRet.ErrorCode == -1) return -1;
-            recRet = info.getStructureList(5, 0, unit_id);
+            ResultDat recRet = info.getStructureList(5, 0, unit_id);
             if (recRet.ErrorCode == -1) return -2;
 
             XElement camElements = XElement.Parse(camRet.XmlData);
@@ -878,8 +868,7 @@ namespace ASM970.control.GUI.SPanel
 
                 try
                 {
-                    Style searchitem2 = (Style)(this.FindResource("SearchCameratem2"));
-                    newitem.Style = searchitem2;
+                    newitem.Style = (Style)this.FindResource("SearchCameratem2");
                 }
                 catch (System.Windows.ResourceReferenceKeyNotFoundException)
                 {
@@ -913,8 +902,7 @@ namespace ASM970.control.GUI.SPanel
 
                 try
                 {
-                    Style searchitem2 = (Style)(this.FindResource("SearchCameratem2"));
-                    newitem.Style = searchitem2;
+                    newitem.Style = (Style)this.FindResource("SearchCameratem2");
                 }
                 catch (System.Windows.ResourceReferenceKeyNotFoundException)
                 {
@@ -1441,13 +1429,11 @@ namespace ASM970.control.GUI.SPanel
         {
             EndReason = 0;
 
-            DateTime StartTimeDate = StartDate.Value;
             // The date part comes from the date picker, and the hour and minute come from the
             // separate time picker. Seconds are always set to zero.
-            DateTime StartTime = new DateTime(StartTimeDate.Year, StartDate.Value.Month, StartDate.Value.Day, StartDateTime.Value.Hour, StartDateTime.Value.Minute, 0);
+            DateTime StartTime = new DateTime(StartDate.Value.Year, StartDate.Value.Month, StartDate.Value.Day, StartDateTime.Value.Hour, StartDateTime.Value.Minute, 0);
 
-            DateTime EndTimeDate = EndDate.Value;
-            DateTime EndTime = new DateTime(EndTimeDate.Year, EndDate.Value.Month, EndDate.Value.Day, EndDateTime.Value.Hour, EndDateTime.Value.Minute, 0);
+            DateTime EndTime = new DateTime(EndDate.Value.Year, EndDate.Value.Month, EndDate.Value.Day, EndDateTime.Value.Hour, EndDateTime.Value.Minute, 0);
 
             // The end time must be strictly later than the start time. Both an earlier end and an
             // equal end set EndReason to 1.
@@ -2069,11 +2055,9 @@ namespace ASM970.control.GUI.SPanel
         /// <param name="e"></param>
         private void btnAlarmlogSearch_Click(object sender, RoutedEventArgs e)
         {
-            DateTime StartTimeDate = StartDateAlm.Value;
-            DateTime StartTime = new DateTime(StartTimeDate.Year, StartDateAlm.Value.Month, StartDateAlm.Value.Day, StartDateTimeAlm.Value.Hour, StartDateTimeAlm.Value.Minute, 0);
+            DateTime StartTime = new DateTime(StartDateAlm.Value.Year, StartDateAlm.Value.Month, StartDateAlm.Value.Day, StartDateTimeAlm.Value.Hour, StartDateTimeAlm.Value.Minute, 0);
 
-            DateTime EndTimeDate = EndDateAlm.Value;
-            DateTime EndTime = new DateTime(EndTimeDate.Year, EndDateAlm.Value.Month, EndDateAlm.Value.Day, EndDateTimeAlm.Value.Hour, EndDateTimeAlm.Value.Minute, 0);
+            DateTime EndTime = new DateTime(EndDateAlm.Value.Year, EndDateAlm.Value.Month, EndDateAlm.Value.Day, EndDateTimeAlm.Value.Hour, EndDateTimeAlm.Value.Minute, 0);
 
             int timecompareresult = EndTime.CompareTo(StartTime);
             // Alarm log ranges must end strictly after they start. Otherwise the search ends with
@@ -2099,7 +2083,7 @@ namespace ASM970.control.GUI.SPanel
             // that unit are passed to it.
             if (C_UnitID == 0)
             {
-                ResultDat ret = info.getStructureList(0, 0, (int)info.UnitID);
+                ResultDat ret = info.getStructureList(0, 0, info.UnitID);
                 if (ret.ErrorCode != -1)
                 {
                     XElement xmlElements = XElement.Parse(ret.XmlData);
@@ -2108,8 +2092,7 @@ namespace ASM970.control.GUI.SPanel
                     {
                         try
                         {
-                            int unitid;
-                            unitid = (int)unititem.Attribute("UnitID");
+                            int unitid = (int)unititem.Attribute(UNIT_ID_STR);
 
                             ArrayList C_CamList_tmp = new ArrayList();
                             foreach (CamListItem item in this.listBoxAC.Children)
@@ -2129,8 +2112,7 @@ namespace ASM970.control.GUI.SPanel
                                 }
                             }
 
-                            ResultDat ret1 = new ResultDat();
-                            ret1 = info.getStructureList(7, 0, unitid);
+                            ResultDat ret1 = info.getStructureList(7, 0, unitid);
 
                             // A unit whose alarm structure cannot be read is skipped, and the
                             // other units are still searched.
@@ -2157,8 +2139,7 @@ namespace ASM970.control.GUI.SPanel
                     if (item.IsChecked.GetValueOrDefault() && item.IsChecked.HasValue) C_DVRList_tmp.Add(item.Tag);
                 }
 
-                ResultDat ret = new ResultDat();
-                ret = info.getStructureList(7, 0, (int)C_UnitID);
+                ResultDat ret = info.getStructureList(7, 0, C_UnitID);
 
                 // A failed single-unit query returns without setting EndReason or raising an error
                 // event.
@@ -2428,7 +2409,6 @@ namespace ASM970.control.GUI.SPanel
         /// <param name="dt"></param>
         public void SetRecorderHistory(DataTable dt)
         {
-            if (this.backupHistory != null) this.backupHistory = null;
             // A copy is stored so that later changes to the caller's table do not affect searches.
             this.backupHistory = dt.Copy();
         }
@@ -2537,16 +2517,16 @@ namespace ASM970.control.GUI.SPanel
                         newRow[UNIT_ID_STR] = tmpHistory.sUnitID;
                         newRow[REC_TYPE_STR] = tmpHistory.sRecType;
                         newRow[REC_ID_LID_STR] = tmpHistory.sID;
-                        newRow[START_TIME_STR] = (Int64)row[START_TIME_STR];
-                        newRow[END_TIME_STR] = (Int64)row[END_TIME_STR];
-                        newRow[MAIN_IPA_STR] = (string)row[MAIN_IPA_STR];
-                        newRow[MAIN_PORT_STR] = (short)row[MAIN_PORT_STR];
-                        newRow[MAIN_USER_STR] = (string)row[MAIN_USER_STR];
-                        newRow[MAIN_PASSWD_STR] = (string)row[MAIN_PASSWD_STR];
-                        newRow[BACKUP_IPA_STR] = (string)row[BACKUP_IPA_STR];
-                        newRow[BACKUP_PORT_STR] = (short)row[BACKUP_PORT_STR];
-                        newRow[BACKUP_USER_STR] = (string)row[BACKUP_USER_STR];
-                        newRow[BACKUP_PASSWD_STR] = (string)row[BACKUP_PASSWD_STR];
+                        newRow[START_TIME_STR] = row[START_TIME_STR];
+                        newRow[END_TIME_STR] = row[END_TIME_STR];
+                        newRow[MAIN_IPA_STR] = row[MAIN_IPA_STR];
+                        newRow[MAIN_PORT_STR] = row[MAIN_PORT_STR];
+                        newRow[MAIN_USER_STR] = row[MAIN_USER_STR];
+                        newRow[MAIN_PASSWD_STR] = row[MAIN_PASSWD_STR];
+                        newRow[BACKUP_IPA_STR] = row[BACKUP_IPA_STR];
+                        newRow[BACKUP_PORT_STR] = row[BACKUP_PORT_STR];
+                        newRow[BACKUP_USER_STR] = row[BACKUP_USER_STR];
+                        newRow[BACKUP_PASSWD_STR] = row[BACKUP_PASSWD_STR];
                         outTable.Rows.Add(newRow);
 
                         newRow = null;
@@ -2586,14 +2566,12 @@ namespace ASM970.control.GUI.SPanel
         /// <param name="filePath">t@C</param>
         private void DataTable2CSV(DataTable dt, string filePath)
         {
-            string fileMailAddress = filePath;
-
             // Output is UTF-8. A field is wrapped in quotes when it contains a quote, comma, CR or
             // LF, or when it starts or ends with a space or tab. Inner quotes are doubled, so a"b
             // is written as "a""b".
             System.Text.Encoding utf8Enc = System.Text.Encoding.GetEncoding("utf-8");
 
-            StreamWriter sw = new StreamWriter(fileMailAddress, false, utf8Enc);
+            StreamWriter sw = new StreamWriter(filePath, false, utf8Enc);
 
             int columnCount = dt.Columns.Count;
             int lastColumnIndex = columnCount - 1;
@@ -2658,7 +2636,6 @@ namespace ASM970.control.GUI.SPanel
         /// <param name="dt"></param>
         public void SetASR500CamID(DataTable dt)
         {
-            if (this.ASR500CamID != null) this.ASR500CamID = null;
             // A copy is stored so that later changes to the caller's table do not affect searches.
             // Each search then takes its own copy again.
             this.ASR500CamID = dt.Copy();
@@ -2714,12 +2691,12 @@ namespace ASM970.control.GUI.SPanel
 
             if (endtime > nowlimit)
             {
-                this.StartDateTime.Value = nowlimit - TimeSpan.FromMinutes((double)minit);
+                this.StartDateTime.Value = nowlimit - TimeSpan.FromMinutes(minit);
                 this.EndDateTime.Value = nowlimit;
             }
             else
             {
-                this.StartDateTime.Value = DateTime.Now - TimeSpan.FromMinutes((double)minit);
+                this.StartDateTime.Value = DateTime.Now - TimeSpan.FromMinutes(minit);
                 this.EndDateTime.Value = DateTime.Now;
             }
 
@@ -2779,12 +2756,12 @@ namespace ASM970.control.GUI.SPanel
 
             if (endtime > nowlimit)
             {
-                this.StartDateTimeAlm.Value = nowlimit - TimeSpan.FromMinutes((double)minit);
+                this.StartDateTimeAlm.Value = nowlimit - TimeSpan.FromMinutes(minit);
                 this.EndDateTimeAlm.Value = nowlimit;
             }
             else
             {
-                this.StartDateTimeAlm.Value = DateTime.Now - TimeSpan.FromMinutes((double)minit);
+                this.StartDateTimeAlm.Value = DateTime.Now - TimeSpan.FromMinutes(minit);
                 this.EndDateTimeAlm.Value = DateTime.Now;
             }
 
@@ -2875,11 +2852,9 @@ namespace ASM970.control.GUI.SPanel
         private void btnOpelogSearch_Click(object sender, RoutedEventArgs e)
         {
             //ݔ͐`FbN
-            DateTime StartTimeDate = StartDateOpe.Value;
-            DateTime StartTime = new DateTime(StartTimeDate.Year, StartDateOpe.Value.Month, StartDateOpe.Value.Day, StartDateTimeOpe.Value.Hour, StartDateTimeOpe.Value.Minute, 0);
+            DateTime StartTime = new DateTime(StartDateOpe.Value.Year, StartDateOpe.Value.Month, StartDateOpe.Value.Day, StartDateTimeOpe.Value.Hour, StartDateTimeOpe.Value.Minute, 0);
 
-            DateTime EndTimeDate = EndDateOpe.Value;
-            DateTime EndTime = new DateTime(EndTimeDate.Year, EndDateOpe.Value.Month, EndDateOpe.Value.Day, EndDateTimeOpe.Value.Hour, EndDateTimeOpe.Value.Minute, 0);
+            DateTime EndTime = new DateTime(EndDateOpe.Value.Year, EndDateOpe.Value.Month, EndDateOpe.Value.Day, EndDateTimeOpe.Value.Hour, EndDateTimeOpe.Value.Minute, 0);
 
             int timecompareresult = EndTime.CompareTo(StartTime);
             // Operation log ranges must end strictly after they start. Otherwise the search ends
@@ -3065,12 +3040,12 @@ namespace ASM970.control.GUI.SPanel
 
             if (endtime > nowlimit)
             {
-                this.StartDateTimeOpe.Value = nowlimit - TimeSpan.FromMinutes((double)minit);
+                this.StartDateTimeOpe.Value = nowlimit - TimeSpan.FromMinutes(minit);
                 this.EndDateTimeOpe.Value = nowlimit;
             }
             else
             {
-                this.StartDateTimeOpe.Value = DateTime.Now - TimeSpan.FromMinutes((double)minit);
+                this.StartDateTimeOpe.Value = DateTime.Now - TimeSpan.FromMinutes(minit);
                 this.EndDateTimeOpe.Value = DateTime.Now;
             }
 
@@ -3233,15 +3208,13 @@ namespace ASM970.control.GUI.SPanel
             AllCanCheckNumOpeOperator = 0;
 
             //r^
-            ResultDat ret = new ResultDat();
-            ret = info.getStructureList(10, 0, unit_id);
+            ResultDat ret = info.getStructureList(10, 0, unit_id);
 
 
             if (ret.ErrorCode != -1)
             {
                 XElement xmlElements = XElement.Parse(ret.XmlData);
                 var Operatorlist = from n in xmlElements.Descendants("Operator") select n;
-                OpeOperatorList = null;
                 OpeOperatorList = new OpeLogListItem[Operatorlist.Count()];
                 int counter = 0;
                 foreach (XElement item in Operatorlist)
@@ -3269,8 +3242,7 @@ namespace ASM970.control.GUI.SPanel
 
                             try
                             {
-                                Style searchitem2 = (Style)(this.FindResource("SearchCameratem2"));
-                                newitem.Style = searchitem2;
+                                newitem.Style = (Style)this.FindResource("SearchCameratem2");
                             }
                             catch (System.Windows.ResourceReferenceKeyNotFoundException)
                             {
@@ -3301,15 +3273,13 @@ namespace ASM970.control.GUI.SPanel
             //ݎIr^ނ̌JԂݒB
             AllCanCheckNumOpeClient = 0;
 
-            ResultDat ret2 = new ResultDat();
             // Controllers come from structure list 16. A failed query leaves the client list empty
             // and its count at 0.
-            ret2 = info.getStructureList(16, 0, unit_id);
+            ResultDat ret2 = info.getStructureList(16, 0, unit_id);
             if (ret2.ErrorCode != -1)
             {
                 XElement xmlElements = XElement.Parse(ret2.XmlData);
                 var Clientlist = from n in xmlElements.Descendants("Controller") select n;
-                OpeClientList = null;
                 OpeClientList = new OpeLogListItem[Clientlist.Count()];
                 int counter = 0;
                 foreach (XElement item in Clientlist)
@@ -3334,8 +3304,7 @@ namespace ASM970.control.GUI.SPanel
 
                             try
                             {
-                                Style searchitem2 = (Style)(this.FindResource("SearchCameratem2"));
-                                newitem.Style = searchitem2;
+                                newitem.Style = (Style)this.FindResource("SearchCameratem2");
                             }
                             catch (System.Windows.ResourceReferenceKeyNotFoundException)
                             {
